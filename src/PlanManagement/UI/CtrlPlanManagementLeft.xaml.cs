@@ -10,7 +10,6 @@ namespace JALLATIX.CU.PlanManagement.UI
     using JALLATIX.CU.Entity.Enums.User;
     using JALLATIX.CU.Entity.FaultArea;
     using JALLATIX.CU.Entity.Plan;
-    using JALLATIX.CU.Entity.Utils;
     using JALLATIX.EIVS.Framework;
     using JALLATIX.CU.Entity.DTO;
     using JALLATIX.EIVS.CoreService.Extensions;

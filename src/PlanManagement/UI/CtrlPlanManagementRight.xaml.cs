@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using DevExpress.Xpf.NavBar;
 using DevExpress.Xpf.Scheduler;
-using DevExpress.Xpf.Scheduler.Drawing;
 using DevExpress.XtraScheduler;
 using JALLATIX.CU.Common.UI;
 using JALLATIX.CU.Entity.DTO;
