@@ -138,7 +138,7 @@ namespace DevExpress.Xpf.Grid
     }
 
     /// <summary>
-    /// 列表：每行显示第一列字段，选中行改变时触发View.FocusedRowChanged
+    /// 列表：每行显示第一列的字段，选中行改变时触发View.FocusedRowChanged
     /// </summary>
     public class TreeListControl : ListBox
     {
@@ -152,12 +152,12 @@ namespace DevExpress.Xpf.Grid
 
         public List<TreeListColumn> Columns { get; set; }
 
-        protected override void OnInitialized(EventArgs e)
+        protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
         {
-            base.OnInitialized(e);
+            base.PrepareContainerForItemOverride(element, item);
             if (0 < Columns.Count)
             {
-                DisplayMemberPath = Columns[0].FieldName;
+                ((ListBoxItem)element).SetBinding(ContentControl.ContentProperty, Columns[0].FieldName);
             }
         }
 
