@@ -56,7 +56,7 @@ namespace DevExpress.XtraScheduler
         public Appointment(AppointmentType type)
         {
             Type = type;
-            RecurrenceInfo = new RecurrenceInfo();
+            RecurrenceInfo = AppointmentType.Pattern == type ? new RecurrenceInfo() : null;
             CustomFields = new Dictionary<string, object>();
         }
 

@@ -41,6 +41,7 @@ namespace PlanManagement.Tests
             Assert.Equal(WeekDays.Wednesday, apts[2].RecurrenceInfo.WeekDays);
             Assert.Equal(new TimeSpan(14, 30, 0), apts[2].End.TimeOfDay);
             Assert.Equal(AppointmentType.Normal, apts[3].Type);
+            Assert.Null(apts[3].RecurrenceInfo);
             Assert.Equal(new DateTime(2026, 12, 24, 20, 0, 0), apts[3].Start);
         }
 

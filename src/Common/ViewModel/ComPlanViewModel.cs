@@ -118,6 +118,11 @@ namespace JALLATIX.CU.Common.ViewModel
                     Start = null == time ? date : date.Add(TimeSpan.ParseExact(time.StrStartTime, "hhmmss", null)),
                     End = null == time ? date.AddDays(1) : date.Add(TimeSpan.ParseExact(time.StrEndTime, "hhmmss", null))
                 };
+            if (isOnce)
+            {
+                return apt;
+            }
+
             apt.RecurrenceInfo.Start = apt.Start;
             apt.RecurrenceInfo.Range = RecurrenceRange.NoEndDate;
             apt.RecurrenceInfo.Periodicity = 1;
