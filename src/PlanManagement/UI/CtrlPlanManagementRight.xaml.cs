@@ -175,6 +175,7 @@ namespace JALLATIX.CU.PlanManagement.UI
             }
 
             ctrlSheduler.IsMenuEnabled = true;
+            ctrlSheduler.OnRecordPlanAppointmentDelete -= ctrlSheduler_OnDeletePlan_Click;
             ctrlSheduler.OnRecordPlanAppointmentDelete += ctrlSheduler_OnDeletePlan_Click;
             string cameraCode = selectedCamera.CameraCode;
             LogService.Info(string.Format("[PlanManagementViewModel:ShowAllCameraPlan]Show camera plan ==================== Begin [{0}].", cameraCode));
@@ -327,6 +328,7 @@ namespace JALLATIX.CU.PlanManagement.UI
             }
 
             ctrlSheduler.IsMenuEnabled = true;
+            ctrlSheduler.OnAppointmentDelete -= ctrlSheduler_OnDeletePlan_Click;
             ctrlSheduler.OnAppointmentDelete += ctrlSheduler_OnDeletePlan_Click;
             string domainCode = selectedAlarmArea.Entity.Domain.DomainCode;
             string alarmAreaCode = selectedAlarmArea.Entity.AlarmAreaID;
@@ -366,6 +368,7 @@ namespace JALLATIX.CU.PlanManagement.UI
             }
 
             ctrlSheduler.IsMenuEnabled = true;
+            ctrlSheduler.OnAppointmentDelete -= ctrlSheduler_OnDeletePlan_Click;
             ctrlSheduler.OnAppointmentDelete += ctrlSheduler_OnDeletePlan_Click;
 
             string sequenceID = selectedCameraSwitch.Entity.SequenceID;
