@@ -48,8 +48,7 @@ namespace JALLATIX.CU.PlanManagement.UI
         {
             try
             {
-                DeviceEntity devInfo = mainDevBusiness.GetMainDeviceDetail(devCode, domainCode);
-                return devInfo;
+                return mainDevBusiness.GetMainDeviceDetail(devCode, domainCode);
             }
             catch (IVSException ex)
             {
@@ -117,7 +116,7 @@ namespace JALLATIX.CU.PlanManagement.UI
         /// <param name="e"></param>
         public void navGroup_Click(object sender, EventArgs e)
         {
-            switch (((NavBarGroup)(sender)).Name)
+            switch (((NavBarGroup)sender).Name)
             {
                 case "navCameraGroup":
                     if (!IsCameraGroupExpanded)
@@ -190,10 +189,9 @@ namespace JALLATIX.CU.PlanManagement.UI
 
             foreach (var pType in PlanTypeList)
             {
-                PlanType typeTmp = pType;
                 // 为了兼容之前的版本前端判断录像计划是否支持Pu录像计划的类型，要与后台保持一致
-                LogService.Info(string.Format("[PlanManagementViewModel:ShowAllCameraPlan]PlanType=[{0}]!", typeTmp));
-                if (PlanType.CameraRecordPlanTypeEnvs == typeTmp)
+                LogService.Info(string.Format("[PlanManagementViewModel:ShowAllCameraPlan]PlanType=[{0}]!", pType));
+                if (PlanType.CameraRecordPlanTypeEnvs == pType)
                 {
                     //EasyGB:查询所属设备的父设备
                     bool isCanNotPutPlan = false;
@@ -222,7 +220,7 @@ namespace JALLATIX.CU.PlanManagement.UI
                         }
                     }
                 }
-                if (PlanType.CameraPatrolPlan == typeTmp)
+                if (PlanType.CameraPatrolPlan == pType)
                 {
                     if (selectedCamera.CameraType != CameraType.dome && selectedCamera.CameraType != CameraType.domexynt)
                     {
@@ -230,10 +228,9 @@ namespace JALLATIX.CU.PlanManagement.UI
                         continue;
                     }
                 }
-                var type = pType;
                 TaskNum++;
                 ViewModel.InsertCameraPlanType(pType);
-                planList.Add(type);
+                planList.Add(pType);
             }
 
             
@@ -241,8 +238,7 @@ namespace JALLATIX.CU.PlanManagement.UI
             {
                 foreach (var pType in planList)
                 {
-                    PlanType type = pType;
-                    new Task(() => GetCameraPlanTaskProcess(cameraCode, type)).Start();
+                    new Task(() => GetCameraPlanTaskProcess(cameraCode, pType)).Start();
                 }
             }
             else
@@ -421,7 +417,7 @@ namespace JALLATIX.CU.PlanManagement.UI
             string groupName = (string)e.Appointment.CustomFields["GroupName"];
             if (IsCameraGroupExpanded && null != SelectedCamera)
             {
-                PlanType planType = (PlanType)ConvertHelper.ToInt(groupName); ;
+                PlanType planType = (PlanType)ConvertHelper.ToInt(groupName);
                 string subGroup = (string)e.Appointment.CustomFields["SubGroupName"];
                 LogService.Info(string.Format("[CtrlPlanManagementRight:ctrlSheduler_OnEditAppointment_Open]Edit plan, CameraCode=[{0}], PlanType=[{1}], Description=[{2}].",
                     SelectedCamera.CameraCode, planType, subGroup));

@@ -30,7 +30,6 @@ namespace JALLATIX.CU.PlanManagement.ViewModel
         /// </summary>
         public AlarmAreaViewModel()
         {
-            ComPlanViewModel = new ComPlanViewModel(true);
             ComPlanViewModel.DayTimePlanViewModel = new DayTimePlanViewModel(false, PlanType.OtherTypePlan) { Day = new RangePanelViewModel() };
             ComPlanViewModel.WeekTimePlanViewModel = new WeekTimePlanViewModel(false, PlanType.OtherTypePlan, DayOfWeek.Sunday)
                 {

@@ -27,7 +27,7 @@ namespace JALLATIX.CU.PlanManagement.ViewModel
         public CameraPlanViewModel(bool isAddNewPlan, List<PlanType> planTypes, PlanType editPlanType)
         {
             //是否添加新的布防计划
-            SelectedPlanType = -1 == ((int)editPlanType) ? planTypes[0] : editPlanType;
+            SelectedPlanType = PlanType.Unknown == editPlanType ? planTypes[0] : editPlanType;
 
             //布防计划类型来源
             PlanTypeSource = new EnumDataSource<PlanType>(planTypes, true);

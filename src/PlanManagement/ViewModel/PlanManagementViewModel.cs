@@ -198,8 +198,7 @@ namespace JALLATIX.CU.PlanManagement.ViewModel
             LogService.Info(string.Format("[PlanManagementViewModel:DelPlan]CameraCode=[{0}], CameraName=[{1}], PlanType=[{2}], SubGroup=[{3}].",
                 selectedCamera.CameraCode, selectedCamera.CameraName, planType, subGroup));
 
-            var delRet = DelCameraPlan(selectedCamera.CameraCode, planType, subGroup);
-            return delRet;
+            return DelCameraPlan(selectedCamera.CameraCode, planType, subGroup);
         }
 
         public PlanTimeType GetRecordPlan(string cameraCode, StorageType recordMethod, List<ComPlanInfoEntity> planList)
