@@ -34,8 +34,8 @@ namespace JALLATIX.CU.PlanManagement.UI
             if (null != SingletonObj.LoginUserOperationCode)
             {
                 //控制权限
-                var singletonObj = SingletonObj.LoginUserOperationCode;
-                if (singletonObj.Contains(RoleOperationCode.OR_MANAGER_ALARM))
+                var operationCodes = SingletonObj.LoginUserOperationCode;
+                if (operationCodes.Contains(RoleOperationCode.OR_MANAGER_ALARM))
                 {
                     LogService.Info(string.Format("[CtrlPlanManagementMain:SetControls]RoleOperationCode.OR_MANAGER_ALARM"));
                     this.planLeft.InitOperation(RoleOperationCode.OR_MANAGER_ALARM);
@@ -46,7 +46,7 @@ namespace JALLATIX.CU.PlanManagement.UI
                     }
                 }
 
-                if (singletonObj.Contains(RoleOperationCode.OR_REALPLAY))
+                if (operationCodes.Contains(RoleOperationCode.OR_REALPLAY))
                 {
                     LogService.Info(string.Format("[CtrlPlanManagementMain:SetControls]RoleOperationCode.OR_REALPLAY"));
                     this.planLeft.InitOperation(RoleOperationCode.OR_REALPLAY);
@@ -54,7 +54,7 @@ namespace JALLATIX.CU.PlanManagement.UI
                 }
 
                 bool isCameraTreeCanChange = false;
-                if (singletonObj.Contains(RoleOperationCode.OR_MANAGER_RECORD))
+                if (operationCodes.Contains(RoleOperationCode.OR_MANAGER_RECORD))
                 {
                     LogService.Info(string.Format("[CtrlPlanManagementMain:SetControls]RoleOperationCode.OR_MANAGER_RECORD"));
                     this.planLeft.InitOperation(RoleOperationCode.OR_MANAGER_RECORD);
@@ -62,7 +62,7 @@ namespace JALLATIX.CU.PlanManagement.UI
                     isCameraTreeCanChange = true;
                 }
 
-                if (singletonObj.Contains(RoleOperationCode.OR_PTZ))
+                if (operationCodes.Contains(RoleOperationCode.OR_PTZ))
                 {
                     LogService.Info(string.Format("[CtrlPlanManagementMain:SetControls]RoleOperationCode.OR_PTZ"));
                     this.planLeft.InitOperation(RoleOperationCode.OR_PTZ);

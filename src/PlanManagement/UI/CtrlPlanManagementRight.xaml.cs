@@ -177,7 +177,7 @@ namespace JALLATIX.CU.PlanManagement.UI
             ctrlSheduler.OnRecordPlanAppointmentDelete -= ctrlSheduler_OnDeletePlan_Click;
             ctrlSheduler.OnRecordPlanAppointmentDelete += ctrlSheduler_OnDeletePlan_Click;
             string cameraCode = selectedCamera.CameraCode;
-            LogService.Info(string.Format("[PlanManagementViewModel:ShowAllCameraPlan]Show camera plan ==================== Begin [{0}].", cameraCode));
+            LogService.Info(string.Format("[CtrlPlanManagementRight:ShowAllCameraPlan]Show camera plan ==================== Begin [{0}].", cameraCode));
             LoadingUtils.ShowLoadingAdornerManual(this, true);
 
             if (null != SelectedCameraCanChange)
@@ -190,7 +190,7 @@ namespace JALLATIX.CU.PlanManagement.UI
             foreach (var pType in PlanTypeList)
             {
                 // 为了兼容之前的版本前端判断录像计划是否支持Pu录像计划的类型，要与后台保持一致
-                LogService.Info(string.Format("[PlanManagementViewModel:ShowAllCameraPlan]PlanType=[{0}]!", pType));
+                LogService.Info(string.Format("[CtrlPlanManagementRight:ShowAllCameraPlan]PlanType=[{0}]!", pType));
                 if (PlanType.CameraRecordPlanTypeEnvs == pType)
                 {
                     //EasyGB:查询所属设备的父设备
@@ -215,7 +215,7 @@ namespace JALLATIX.CU.PlanManagement.UI
                         }
                         if (!isCanNotPutPlan)
                         {
-                            LogService.Info(string.Format("[PlanManagementViewModel:ShowAllCameraPlan]The type[{0}] doesn't support pu plan or the camera is offline!", selectedCamera.Entity.DevModelType));
+                            LogService.Info(string.Format("[CtrlPlanManagementRight:ShowAllCameraPlan]The type[{0}] doesn't support pu plan or the camera is offline!", selectedCamera.Entity.DevModelType));
                             continue;//如果当前摄像机的类型不支持PU录像计划，或者摄像机不在线
                         }
                     }
@@ -224,7 +224,7 @@ namespace JALLATIX.CU.PlanManagement.UI
                 {
                     if (selectedCamera.CameraType != CameraType.dome && selectedCamera.CameraType != CameraType.domexynt)
                     {
-                        LogService.Info(string.Format("[PlanManagementViewModel:ShowAllCameraPlan]The CameraType[{0}] doesn't support ptz!", selectedCamera.CameraType));
+                        LogService.Info(string.Format("[CtrlPlanManagementRight:ShowAllCameraPlan]The CameraType[{0}] doesn't support ptz!", selectedCamera.CameraType));
                         continue;
                     }
                 }
@@ -270,7 +270,7 @@ namespace JALLATIX.CU.PlanManagement.UI
                 {
                     return;
                 }
-                LogService.Info(string.Format("[PlanManagementViewModel:OnGetCameraPlanTaskComplete]Show camera plan ==================== Gotten data."));
+                LogService.Info(string.Format("[CtrlPlanManagementRight:OnGetCameraPlanTaskComplete]Show camera plan ==================== Gotten data."));
 
                 new Task(() => Application.Current.Dispatcher.Invoke(DisplayAllCameraPlan)).Start();
             }
@@ -296,7 +296,7 @@ namespace JALLATIX.CU.PlanManagement.UI
             TaskNum = 0;
             CompleteNum = 0;
 
-            LogService.Info(string.Format("[PlanManagementViewModel:DisplayAllCameraPlan]Show camera plan ==================== End."));
+            LogService.Info(string.Format("[CtrlPlanManagementRight:DisplayAllCameraPlan]Show camera plan ==================== End."));
         }
         #region 报警区域计划
 
@@ -329,7 +329,7 @@ namespace JALLATIX.CU.PlanManagement.UI
             string domainCode = selectedAlarmArea.Entity.Domain.DomainCode;
             string alarmAreaCode = selectedAlarmArea.Entity.AlarmAreaID;
             string alarmAreaName = selectedAlarmArea.Entity.AlarmAreaName;
-            LogService.Info(string.Format("[PlanManagementViewModel:ShowAlarmAreaPlan]DomainCode=[{0}], AlarmAreaName=[{1}], AlarmAreaID=[{2}].", domainCode, alarmAreaName, alarmAreaCode));
+            LogService.Info(string.Format("[CtrlPlanManagementRight:ShowAlarmAreaPlan]DomainCode=[{0}], AlarmAreaName=[{1}], AlarmAreaID=[{2}].", domainCode, alarmAreaName, alarmAreaCode));
             List<Appointment> apts = AlarmAreaViewModel.GetAlarmAreaPlan(domainCode, alarmAreaCode, alarmAreaName);
             if (null != apts && 0 < apts.Count)
             {

@@ -188,7 +188,7 @@ namespace JALLATIX.CU.PlanManagement.ViewModel
                 return PlanType.NoPlan;
             }
 
-            LogService.Info(string.Format("[PlanManagementViewModel:AddBackupPlan]Plan is abnormal. Will not open new window."));
+            LogService.Info(string.Format("[PlanManagementViewModel:AddCameraPlan]Plan is abnormal. Will not open new window."));
             return PlanType.NoPlan;
         }
 
@@ -350,8 +350,8 @@ namespace JALLATIX.CU.PlanManagement.ViewModel
                 LogService.Info(string.Format("[PlanManagementViewModel:GetAnalysisPlanFromScene]PlanName=[{0}], PlanId=[{1}].", scene.PlanName, scene.PlanId));
                 try
                 {
-                    var sceney = AnalysisPlanBusiness.GetCameraPlanByTaskReq(scene.PlanId);
-                    var planInfo = sceney.TaskInfo.PlanElement.PlanInfo;
+                    var analysisTask = AnalysisPlanBusiness.GetCameraPlanByTaskReq(scene.PlanId);
+                    var planInfo = analysisTask.TaskInfo.PlanElement.PlanInfo;
                     if (null != planInfo)
                     {
                         UpdateSchedulerAppointment(planInfo, apts);
@@ -498,7 +498,7 @@ namespace JALLATIX.CU.PlanManagement.ViewModel
         /// </summary>
         private Appointment CreateAppointments(string subject, string startTime, string endTime)
         {
-            LogService.Debug("[Intelligent]-[UI], CtrlShedulerOnNewPlanClick <----");
+            LogService.Debug("[Intelligent]-[UI], CreateAppointments <----");
 
             DateTime startDateTime = DateTime.Today.AddHours(int.Parse(startTime.Substring(0, 2)));
             DateTime endDateTime = DateTime.Today.AddHours(int.Parse(endTime.Substring(0, 2)));
@@ -514,7 +514,7 @@ namespace JALLATIX.CU.PlanManagement.ViewModel
             appointment.RecurrenceInfo.Start = appointment.Start;
             appointment.RecurrenceInfo.Range = RecurrenceRange.NoEndDate;
 
-            LogService.Debug("[Intelligent]-[UI], CtrlShedulerOnNewPlanClick ---->");
+            LogService.Debug("[Intelligent]-[UI], CreateAppointments ---->");
             return appointment;
         }
 
@@ -631,8 +631,8 @@ namespace JALLATIX.CU.PlanManagement.ViewModel
         {
             try
             {
-                var sceney = AnalysisPlanBusiness.GetCameraPlanByTaskReq(planId);
-                var _planElement = sceney.TaskInfo.PlanElement;
+                var analysisTask = AnalysisPlanBusiness.GetCameraPlanByTaskReq(planId);
+                var _planElement = analysisTask.TaskInfo.PlanElement;
 
                 if (null != _planElement.PlanInfo)
                 {
