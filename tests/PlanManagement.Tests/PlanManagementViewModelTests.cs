@@ -13,9 +13,9 @@ using Xunit;
 namespace PlanManagement.Tests
 {
     /// <summary>
-    /// 每个作业一个测试，从作业的第一个非界面步骤进入
+    /// 计划管理插件的视图模型：摄像机、报警区域和轮巡序列计划的显示、编辑和删除
     /// </summary>
-    public class JobTests
+    public class PlanManagementViewModelTests
     {
         private readonly PlanManagementBusiness PlanManagementBusiness = new PlanManagementBusiness();
         private readonly PlanManagementViewModel PlanManagementViewModel = new PlanManagementViewModel();
